@@ -6,9 +6,6 @@ using telledorLib;
 
 namespace alnoTix
 {
-    internal delegate void IPv4ClientDisconnect(IPv4ClientCtrl sender, SocketError errorCode);
-    internal delegate void IPv4ClientHealthCheck(IPv4ClientCtrl sender);
-
     /// <summary>
     /// IPv4 twin of IPv6ClientCtrl; it also raises OnClientHealthCheck for each health message.
     /// </summary>

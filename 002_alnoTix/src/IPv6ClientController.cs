@@ -6,8 +6,6 @@ using telledorLib;
 
 namespace alnoTix
 {
-    internal delegate void IPv6ClientDisconnect(IPv6ClientCtrl sender, SocketError errorCode);
-
     /// <summary>
     /// Wraps one accepted IPv6 socket. It answers health-check requests and raises
     /// OnClientDisconnect on error or close.
