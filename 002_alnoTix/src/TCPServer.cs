@@ -158,10 +158,9 @@ namespace alnoTix
                         IPv6ClientCtrl v = this.ipv6Clients[cnt];
                         if(!v.ConnectCheck())
                         {
-                            // Removing inside an index loop skips the client that moves into index
-                            // cnt.
                             this.ipv6Clients.Remove(v);
                             v.Dispose();
+                            cnt--;
                             continue;
                         }
                     }
@@ -354,6 +353,7 @@ namespace alnoTix
                         {
                             this.ipv4Clients.Remove(v);
                             v.Dispose();
+                            cnt--;
                             continue;
                         }
                     }
