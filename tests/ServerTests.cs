@@ -44,7 +44,7 @@ namespace Tests
             }
         }
 
-        static readonly byte[] Request = Header(8086, 0, 0);
+        internal static readonly byte[] Request = Header(8086, 0, 0);
 
         /// <summary>
         /// Reads the next header the server sends, or null when none comes within the timeout.
@@ -159,7 +159,7 @@ namespace Tests
         [Fact]
         public void ListensOnlyWhenTheAdapterIsUp()
         {
-            InterfaceParam up = NetworkLibs.GetNetworkInterfaceList().First(p => p.EnabledIPs() && p.IPAddressV4 != "");
+            InterfaceParam up = WindowTests.UpAdapter();
             Assert.Equal(IPAddress.Parse(up.IPAddressV4), NetworkLibs.isEnabledInterfaceIPv4(up.MACAddress));
             int port = FreePort();
             using (GlobalSharedServerCtrl gsc = new GlobalSharedServerCtrl(1))

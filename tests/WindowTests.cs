@@ -96,7 +96,7 @@ namespace Tests
                 .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
         }
 
-        static InterfaceParam UpAdapter()
+        internal static InterfaceParam UpAdapter()
         {
             return NetworkLibs.GetNetworkInterfaceList().First(p => p.EnabledIPs() && p.IPAddressV4 != "");
         }
@@ -232,14 +232,7 @@ namespace Tests
                     using (Socket c = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
                     {
                         c.Connect(IPAddress.Loopback, 26000);
-                        sHDR hdr = new sHDR();
-                        hdr.ID = 8086;
-                        hdr.MsgCode = 1;
-                        using (FIFOStream ms = new FIFOStream())
-                        {
-                            hdr.Serialize(ms);
-                            c.Send(ms.ToArray());
-                        }
+                        c.Send(ServerTests.Request);
                         Assert.True(Pump(() => Text(form, "lblClientServiceStatus") == "クライアント接続中", 5000));
                         Assert.StartsWith(DateTime.Now.Year + "年", Text(form, "lblLastConnectDateTime"));
                     }
