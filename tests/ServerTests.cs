@@ -176,16 +176,19 @@ namespace Tests
                 }
                 finally { ServerSystem.Stop(); }
 
-                // No adapter has this MAC: the check fails and the server thread ends unlistening.
+                // No adapter has this MAC: the thread stays active and keeps checking, unlistening,
+                // until Stop ends it.
                 Assert.Null(NetworkLibs.isEnabledInterfaceIPv4("00DEADBEEF00"));
                 ServerSystem.Start(IPv4Params("00DEADBEEF00", port));
                 try
                 {
-                    Thread.Sleep(1000);
-                    Assert.All(Flags, f => Assert.False(gsc.Check(f)));
+                    Thread.Sleep(200);
+                    Assert.True(gsc.Check(GlobalEvents.bServerActive));
+                    Assert.False(gsc.Check(GlobalEvents.bInterfaceReady));
                     Assert.Throws<SocketException>(() => Connect(IPAddress.Loopback, port));
                 }
                 finally { ServerSystem.Stop(); }
+                Assert.All(Flags, f => Assert.False(gsc.Check(f)));
             }
         }
 

@@ -149,11 +149,9 @@ namespace alnoTix
                     if (!bNoWait)
                     {
                         this.OutputLog(LogLevel.Warn, "IPv4 MAC Address Check NG");
-                        // A timeout of 0 means WaitAny returns 258 when nothing is signalled, and
-                        // Events[258] would then throw; ThreadFunc's outer catch ends the thread.
                         int ret = WaitHandle.WaitAny(Events.ToArray(), 0, false);
                         if (ret == 0) { return stateCode.abort; }
-                        Events[ret].Reset();
+                        if (ret != WaitHandle.WaitTimeout) { Events[ret].Reset(); }
                     }
                     return stateCode.falseret;
                 }
@@ -171,7 +169,7 @@ namespace alnoTix
                         this.OutputLog(LogLevel.Warn, "IPv6 MAC Address Check NG");
                         int ret = WaitHandle.WaitAny(Events.ToArray(), 0, false);
                         if (ret == 0) { return stateCode.abort; }
-                        Events[ret].Reset();
+                        if (ret != WaitHandle.WaitTimeout) { Events[ret].Reset(); }
                     }
                     return stateCode.falseret;
                 }
