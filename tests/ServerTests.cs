@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using alnoTix;
 using telledorLib;
 using Xunit;
@@ -112,6 +113,27 @@ namespace Tests
                     }
                 }
                 finally { ServerSystem.Stop(); }
+                Assert.All(Flags, f => Assert.False(gsc.Check(f)));
+
+                // While another listener holds the port the server keeps trying, and listens once
+                // the port is free.
+                TcpListener other = new TcpListener(IPAddress.Any, port);
+                other.Start();
+                ServerSystem.Start(IPv4Params("", port));
+                try
+                {
+                    Thread.Sleep(200);
+                    Assert.True(gsc.Check(GlobalEvents.bServerActive));
+                    Assert.False(gsc.Check(GlobalEvents.bServerListen));
+                    other.Stop();
+                    Assert.True(Wait(() => gsc.Check(GlobalEvents.bServerListen)));
+                    using (Socket c = Connect(IPAddress.Loopback, port))
+                    {
+                        c.Send(Request);
+                        AssertResponse(Receive(c));
+                    }
+                }
+                finally { other.Stop(); ServerSystem.Stop(); }
                 Assert.All(Flags, f => Assert.False(gsc.Check(f)));
             }
         }
@@ -282,6 +304,14 @@ namespace Tests
             pms.MaxRetry = 2;
             using (GlobalSharedServerCtrl gsc = new GlobalSharedServerCtrl(1))
             {
+                // Stopped during the wait after shutdown.exe, it forces the shutdown once and ends.
+                ServerSystem.Start(pms);
+                Assert.True(WindowTests.Pump(() => File.ReadAllText(log) != "", 10000));
+                Assert.True(Task.Run(() => ServerSystem.Stop()).Wait(5000));
+                Assert.Equal("-s -t 0\n-s -t 0 -f\n", File.ReadAllText(log));
+                Assert.All(Flags, f => Assert.False(gsc.Check(f)));
+
+                File.WriteAllText(log, "");
                 ServerSystem.Start(pms);
                 Assert.True(Wait(() => gsc.Check(GlobalEvents.bServerListen)));
                 Assert.True(WindowTests.Pump(() => File.ReadAllText(log) != "", 10000));

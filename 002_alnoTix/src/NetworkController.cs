@@ -212,8 +212,8 @@ namespace alnoTix
         }
 
         /// <summary>
-        /// The loop runs until abort, a shutdown error, or an adapter change. An interface or
-        /// socket failure (falseret) loops back straight away and tries again.
+        /// The loop runs until abort or a shutdown error. An adapter change, or an interface or
+        /// socket failure (falseret), loops back straight away and tries again.
         /// </summary>
         private void ThreadFunc()
         {
@@ -224,8 +224,8 @@ namespace alnoTix
                 {
                     if (this.pms.IPv4MAC != "")
                     {
-                        // Subscribed only when an IPv4 MAC is set and never removed, so the
-                        // handler outlives this thread.
+                        // Subscribed only when an IPv4 MAC is set, and removed when this thread
+                        // ends.
                         NetworkChange.NetworkAddressChanged += new NetworkAddressChangedEventHandler(NetworkChange_NetworkAddressChanged);
                     }
                     bool bBreak = true;
@@ -268,10 +268,10 @@ namespace alnoTix
                                     }
                                     else
                                     {
-                                        // After shutdown.exe, each abort seen within a 60 s wait
-                                        // runs a forced shutdown. A 60 s wait with no abort leaves
-                                        // the loop and, with bBreak false, ends the thread.
-                                        while (Events[0].WaitOne(60000, false))
+                                        // After shutdown.exe, an abort seen within a 60 s wait
+                                        // runs one forced shutdown. Either way bBreak is false and
+                                        // the thread ends.
+                                        if (Events[0].WaitOne(60000, false))
                                         {
                                             this.ShutdownSystem(12);
                                         }
@@ -284,14 +284,15 @@ namespace alnoTix
                                 }
                             }
 
-                            // This break ends the thread, so after an adapter change listening
-                            // does not restart here.
-                            if (state == stateCode.falseret) { this.OutputLog(LogLevel.Trace, "Adapter Event Hit"); this.Events[1].Reset(); break; }
+                            // After an adapter change or a socket failure the loop starts again,
+                            // unless abort is set.
+                            if (state == stateCode.falseret) { this.OutputLog(LogLevel.Trace, "Adapter Event Hit"); this.Events[1].Reset(); bBreak = !this.Events[0].WaitOne(0, false); }
                         }
                     } while (bBreak);
                 }
             }
             catch (Exception ex) { this.OutputLog(LogLevel.Fatal, "Dispose Exception Catch " + ex.ToString()); }
+            NetworkChange.NetworkAddressChanged -= new NetworkAddressChangedEventHandler(NetworkChange_NetworkAddressChanged);
             this.OutputLog(LogLevel.Trace, "Thread End");
         }
 
