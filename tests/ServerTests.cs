@@ -258,8 +258,11 @@ namespace Tests
                         Assert.True(check.HasValue, "no health-check request");
                         Assert.Equal(8086, check.Value.ID);
                         Assert.Equal(0, check.Value.MsgType);
-                        c.Close();
                     }
+                    // The clients are still there, though they don't answer.
+                    Thread.Sleep(200);
+                    Assert.True(gsc.Check(GlobalEvents.bConnectExist));
+                    foreach (Socket c in clients) { c.Close(); }
                     Assert.True(Wait(() => !gsc.Check(GlobalEvents.bConnectExist)));
                 }
                 finally { ServerSystem.Stop(); }

@@ -71,9 +71,9 @@ namespace alnoTix
                     if (retrycnt < 20)
                     {
                         this.OutputLog(LogLevel.Trace, "Maintenance");
-                        // While clients still reply, the retry count is not reset, so it keeps
-                        // counting until it times out.
-                        if (this.MainteClientSockets()) { continue; }
+                        // While clients are still there, the idle count starts again, so it times
+                        // out only once every client is gone.
+                        if (this.MainteClientSockets()) { retrycnt = 0; continue; }
                         this.gsc.Reset(GlobalEvents.bConnectExist);
                         continue;
                     }
@@ -125,20 +125,24 @@ namespace alnoTix
             ServerParams pms = sp;
             stateCode ret = stateCode.falseret;
             this.gsc = GSC;
+            Socket listen = null;
             try
             {
-                Socket listen = new Socket(AddressFamily.InterNetworkV6, SocketType.Stream, ProtocolType.Tcp);
+                listen = new Socket(AddressFamily.InterNetworkV6, SocketType.Stream, ProtocolType.Tcp);
                 listen.Bind(new IPEndPoint(IPAddress.IPv6Any, pms.IPv6Port));
                 // Backlog of 5 pending connections.
                 listen.Listen(5);
                 listen.BeginAccept(new AsyncCallback(this.IPv6Accept), listen);
                 ret = this.MainLoop(pms);
-                // Closing the listener makes the pending BeginAccept complete; IPv6Accept swallows
-                // that exception.
-                listen.Close();
-                this.DisconnectClients();
             }
             catch (Exception e) { this.OutputLog(LogLevel.Error, "Exception Catch " + e.ToString()); }
+            finally
+            {
+                // Closing the listener makes the pending BeginAccept complete; IPv6Accept swallows
+                // that exception.
+                if (listen != null) { listen.Close(); }
+                this.DisconnectClients();
+            }
             return ret;
         }
 
@@ -270,7 +274,7 @@ namespace alnoTix
                             // happens only once every client is gone.
                             retrycnt = 0;
                             this.gsc.Set(GlobalEvents.bServerListen);
-                            this.gsc.Reset(GlobalEvents.bConnectExist);
+                            this.gsc.Set(GlobalEvents.bConnectExist);
                             continue;
                         }
                         this.OutputLog(LogLevel.Info, "Maintenance Disconnect " + retrycnt.ToString());
@@ -321,17 +325,21 @@ namespace alnoTix
             ServerParams pms = sp;
             stateCode ret = stateCode.falseret;
             this.gsc = GSC;
+            Socket listen = null;
             try
             {
-                Socket listen = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                listen = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 listen.Bind(new IPEndPoint(IPAddress.Any, pms.IPv4Port));
                 listen.Listen(5);
                 listen.BeginAccept(new AsyncCallback(this.IPv4Accept), listen);
                 ret = this.MainLoop(pms);
-                listen.Close();
-                this.DisconnectClients();
             }
             catch (Exception e) { this.OutputLog(LogLevel.Error, "Exception Catch " + e.ToString()); }
+            finally
+            {
+                if (listen != null) { listen.Close(); }
+                this.DisconnectClients();
+            }
             return ret;
         }
 
