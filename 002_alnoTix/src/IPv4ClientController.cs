@@ -17,9 +17,12 @@ namespace alnoTix
         #endregion
 
         #region "Constructor"
-        public IPv4ClientCtrl(Socket sock)
+        public IPv4ClientCtrl(Socket sock, IPv4ClientDisconnect onDisconnect, IPv4ClientHealthCheck onHealthCheck)
         {
             this._sock = sock;
+            // The owner's handlers are added before the first receive, so no early message is lost.
+            this.OnClientDisconnect += onDisconnect;
+            this.OnClientHealthCheck += onHealthCheck;
             // Reads into one shared 1024-byte buffer; the next receive is started only after
             // RecvDatas has copied the data out.
             this._sock.BeginReceive(this.recvBuf, 0, this.recvBuf.Length, SocketFlags.None, new AsyncCallback(this.OnRecv), this);

@@ -17,9 +17,11 @@ namespace alnoTix
         #endregion
         
         #region "Constructor"
-        public IPv6ClientCtrl(Socket sock)
+        public IPv6ClientCtrl(Socket sock, IPv6ClientDisconnect onDisconnect)
         {
             this._sock = sock;
+            // The owner's handler is added before the first receive, so no early close is lost.
+            this.OnClientDisconnect += onDisconnect;
             // The client itself is passed as async state; OnRecv reads the socket back from it.
             this._sock.BeginReceive(this.recvBuf, 0, this.recvBuf.Length, SocketFlags.None, new AsyncCallback(this.OnRecv), this);
         }

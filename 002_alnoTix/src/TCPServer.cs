@@ -202,13 +202,17 @@ namespace alnoTix
                 // closed.
                 this.events[2].Set();
                 Socket listen = (Socket)async.AsyncState;
-                IPv6ClientCtrl client = new IPv6ClientCtrl(listen.EndAccept(async));
-                client.OnClientDisconnect += this.client_OnClientDisconnect;
+                IPv6ClientCtrl client = new IPv6ClientCtrl(listen.EndAccept(async), this.client_OnClientDisconnect);
                 lock(this.ipv6Clients) { this.ipv6Clients.Add(client); }
                 // Accept one connection at a time, re-arming only after this client is registered.
                 listen.BeginAccept(new AsyncCallback(this.IPv6Accept), listen);
             }
-            catch { /* 何もしない */ }
+            catch
+            {
+                // A failed accept re-arms too; once the listener is closed, BeginAccept throws.
+                try { ((Socket)async.AsyncState).BeginAccept(new AsyncCallback(this.IPv6Accept), async.AsyncState); }
+                catch { /* 何もしない */ }
+            }
         }
 
         /// <summary>
@@ -399,13 +403,15 @@ namespace alnoTix
             {
                 this.events[2].Set();
                 Socket listen = (Socket)async.AsyncState;
-                IPv4ClientCtrl client = new IPv4ClientCtrl(listen.EndAccept(async));
-                client.OnClientDisconnect += this.client_OnClientDisconnect;
-                client.OnClientHealthCheck += this.client_OnClientHealthCheck;
+                IPv4ClientCtrl client = new IPv4ClientCtrl(listen.EndAccept(async), this.client_OnClientDisconnect, this.client_OnClientHealthCheck);
                 lock(this.ipv4Clients) { this.ipv4Clients.Add(client); }
                 listen.BeginAccept(new AsyncCallback(this.IPv4Accept), listen);
             }
-            catch { /* 何もしない */ }
+            catch
+            {
+                try { ((Socket)async.AsyncState).BeginAccept(new AsyncCallback(this.IPv4Accept), async.AsyncState); }
+                catch { /* 何もしない */ }
+            }
         }
 
         /// <summary>
