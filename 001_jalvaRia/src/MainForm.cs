@@ -250,11 +250,15 @@ namespace jalvaRia
 					break;
 			}
 			// The file is written before the service is stopped and started, so the restart
-			// happens with the new values already on disk.
-			SaveConfigParams();
+			// happens with the new values already on disk. If it can't be written, nothing more
+			// happens.
+			if (!SaveConfigParams())
+			{
+				return;
+			}
 
-			// Every exception in this block is swallowed, including a missing service or a failed
-			// start. The form still closes in setup mode and the config file stays saved.
+			// An exception in this block, such as a missing service or a failed start, is logged.
+			// The form still closes in setup mode and the config file stays saved.
 			try
 			{
                 ServiceController sc = new ServiceController(ServiceName);
@@ -285,8 +289,9 @@ namespace jalvaRia
 					}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				AddLog("動作開始失敗：" + ex.ToString());
 			}
 
 			// The "閉じる" caption set in the constructor doubles as the setup-mode flag here and in
@@ -435,19 +440,21 @@ namespace jalvaRia
 			// cbServiceSetup.
 			try
 			{
-                ServiceController sc = new ServiceController(ServiceName);
-
-				if (sc.Status == ServiceControllerStatus.Running)
-				{
-					pbServiceStatus.BackgroundImage = Properties.Resources.enabled;
-					sStatus = "稼働中";
-					b = true;
-				}
-				else
-				{
-					pbServiceStatus.BackgroundImage = Properties.Resources.disabled;
-					sStatus = "停止中";
-				}
+                // Disposed each tick, so the service manager handle is not left open.
+                using (ServiceController sc = new ServiceController(ServiceName))
+                {
+				    if (sc.Status == ServiceControllerStatus.Running)
+				    {
+					    pbServiceStatus.BackgroundImage = Properties.Resources.enabled;
+					    sStatus = "稼働中";
+					    b = true;
+				    }
+				    else
+				    {
+					    pbServiceStatus.BackgroundImage = Properties.Resources.disabled;
+					    sStatus = "停止中";
+				    }
+                }
                 this.cbServiceSetup.Enabled = true;
 
             }
@@ -722,10 +729,10 @@ namespace jalvaRia
 		/// <summary>
 		/// コンフィグレーション保存
 		/// </summary>
-		private void SaveConfigParams()
+		private bool SaveConfigParams()
 		{
-			// If config.xml is missing or malformed, nothing is saved and the error goes only to
-			// the console. btnOK_Click carries on as if the save succeeded.
+			// If config.xml is missing or malformed, or can't be written, nothing is saved, an
+			// error box says so, and btnOK_Click stops there.
 			try
 			{
 				XmlDocument xmlConfig = new XmlDocument();
@@ -791,7 +798,10 @@ namespace jalvaRia
 			catch (Exception e)
 			{
 				Console.WriteLine(e);
+				MessageBox.Show("設定値を保存できませんでした。 " + e.ToString(), "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
 			}
+			return true;
         }
         #endregion
 
