@@ -61,8 +61,7 @@ namespace alnoTix
             {
                 this.gsc.Set(GlobalEvents.bServerListen);
                 int sigcode = WaitHandle.WaitAny(this.events.ToArray(), tSpan, false);
-                // 258 is WaitHandle.WaitTimeout.
-                if (sigcode == 258)     // timeout
+                if (sigcode == WaitHandle.WaitTimeout)
                 {
                     this.OutputLog(LogLevel.Trace, "Socket Server Timeout Check");
 
@@ -263,7 +262,7 @@ namespace alnoTix
             {
                 this.gsc.Set(GlobalEvents.bServerListen);
                 int sigcode = WaitHandle.WaitAny(this.events.ToArray(), tSpan, false);
-                if (sigcode == 258)     // timeout
+                if (sigcode == WaitHandle.WaitTimeout)
                 {
                     this.OutputLog(LogLevel.Trace, "Socket Server Timeout Check");
 
