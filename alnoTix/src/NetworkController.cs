@@ -64,8 +64,8 @@ namespace alnoTix
     }
 
     /// <summary>
-    /// Runs one listen loop per parameter set. Events[0] means abort and Events[1] means adapter
-    /// change; the socket servers rely on that order.
+    /// Runs one listen loop per parameter set. Events follow ServerCoreEvents: abort, then sysevent
+    /// for an adapter change; the socket servers rely on that order.
     /// </summary>
     class ConnectCtrl : NetworkCtrl, IDisposable
     {
@@ -85,7 +85,7 @@ namespace alnoTix
             // that case.
             if (!this.pms.Enabled) { return; }
 
-            for (int cnt = 0; cnt < 2; ++cnt) { this.Events.Add(new ManualResetEvent(false)); }
+            for (int cnt = 0; cnt < (int)ServerCoreEvents.EventCount; ++cnt) { this.Events.Add(new ManualResetEvent(false)); }
         }
 
         public void Dispose()
@@ -96,7 +96,7 @@ namespace alnoTix
             {
                 // Only the abort event is set, so the thread leaves its loop before the events are
                 // closed under it.
-                this.Events[0].Set();
+                this.Events[(int)ServerCoreEvents.abort].Set();
                 if (thread != null) { thread.Join(); }
                 foreach (var v in this.Events) { v.Close(); }
                 this.Events.Clear();
@@ -123,7 +123,7 @@ namespace alnoTix
 
             // Events has exactly two entries only when enabled, and Start never creates a thread
             // otherwise.
-            if (this.Events.Count == 2) { this.Events[0].Set(); }
+            if (this.Events.Count == (int)ServerCoreEvents.EventCount) { this.Events[(int)ServerCoreEvents.abort].Set(); }
             thread.Join();
             // Reset so a later Start does not see the old abort and stop at once.
             foreach (var v in this.Events) { v.Reset(); }
@@ -150,7 +150,7 @@ namespace alnoTix
                     {
                         this.OutputLog(LogLevel.Warn, "IPv4 MAC Address Check NG");
                         int ret = WaitHandle.WaitAny(Events.ToArray(), 0, false);
-                        if (ret == 0) { return stateCode.abort; }
+                        if (ret == (int)ServerCoreEvents.abort) { return stateCode.abort; }
                         if (ret != WaitHandle.WaitTimeout) { Events[ret].Reset(); }
                     }
                     return stateCode.falseret;
@@ -168,7 +168,7 @@ namespace alnoTix
                     {
                         this.OutputLog(LogLevel.Warn, "IPv6 MAC Address Check NG");
                         int ret = WaitHandle.WaitAny(Events.ToArray(), 0, false);
-                        if (ret == 0) { return stateCode.abort; }
+                        if (ret == (int)ServerCoreEvents.abort) { return stateCode.abort; }
                         if (ret != WaitHandle.WaitTimeout) { Events[ret].Reset(); }
                     }
                     return stateCode.falseret;
@@ -264,14 +264,14 @@ namespace alnoTix
                                     bBreak = this.ShutdownSystem(this.pms.ShutdownParam);
                                     if (bBreak)
                                     {
-                                        if (Events[0].WaitOne(10000, false)) { bBreak = false; break; }
+                                        if (Events[(int)ServerCoreEvents.abort].WaitOne(10000, false)) { bBreak = false; break; }
                                     }
                                     else
                                     {
                                         // After shutdown.exe, an abort seen within a 60 s wait
                                         // runs one forced shutdown. Either way bBreak is false and
                                         // the thread ends.
-                                        if (Events[0].WaitOne(60000, false))
+                                        if (Events[(int)ServerCoreEvents.abort].WaitOne(60000, false))
                                         {
                                             this.ShutdownSystem(12);
                                         }
@@ -286,7 +286,7 @@ namespace alnoTix
 
                             // After an adapter change or a socket failure the loop starts again,
                             // unless abort is set.
-                            if (state == stateCode.falseret) { this.OutputLog(LogLevel.Trace, "Adapter Event Hit"); this.Events[1].Reset(); bBreak = !this.Events[0].WaitOne(0, false); }
+                            if (state == stateCode.falseret) { this.OutputLog(LogLevel.Trace, "Adapter Event Hit"); this.Events[(int)ServerCoreEvents.sysevent].Reset(); bBreak = !this.Events[(int)ServerCoreEvents.abort].WaitOne(0, false); }
                         }
                     } while (bBreak);
                 }
@@ -297,13 +297,13 @@ namespace alnoTix
         }
 
         /// <summary>
-        /// Runs on a framework thread pool thread; setting Events[1] makes the socket server return
-        /// falseret.
+        /// Runs on a framework thread pool thread; setting the sysevent event makes the socket server
+        /// return falseret.
         /// </summary>
         private void NetworkChange_NetworkAddressChanged(object sender, EventArgs e)
         {
             this.InterfaceCheck(true);
-            this.Events[1].Set();
+            this.Events[(int)ServerCoreEvents.sysevent].Set();
         }
     }
 

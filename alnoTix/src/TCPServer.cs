@@ -37,8 +37,8 @@ namespace alnoTix
         /// </summary>
         public override void Initialize(List<ManualResetEvent> eventList)
         {
-            this.events.Add(eventList[0]);      //abort
-            this.events.Add(eventList[1]);      //adapterChange
+            this.events.Add(eventList[(int)ServerCoreEvents.abort]);      //abort
+            this.events.Add(eventList[(int)ServerCoreEvents.sysevent]);      //adapterChange
             this.events.Add(new ManualResetEvent(false));   //connect
             this.events.Add(new ManualResetEvent(false));   //healthcheck
             this.events.Add(new ManualResetEvent(false));   //disconnect
@@ -49,7 +49,7 @@ namespace alnoTix
         /// </summary>
         public override void Dispose()
         {
-            this.events[2].Close(); this.events[3].Close(); this.events[4].Close(); this.events.Clear();
+            this.events[(int)NetworkCoreEvents.clientconnect].Close(); this.events[(int)NetworkCoreEvents.clienthealth].Close(); this.events[(int)NetworkCoreEvents.clientclose].Close(); this.events.Clear();
         }
 
         private stateCode MainLoop(ServerParams pms)
@@ -81,31 +81,31 @@ namespace alnoTix
 
                 // Any signalled event counts as activity and restarts the idle count.
                 retrycnt = 0;
-                if (sigcode == 0)
+                if (sigcode == (int)NetworkCoreEvents.abort)
                 {
                     return stateCode.abort;   // アボート
                 }
-                else if (sigcode == 1)      // アダプタ変更イベント
+                else if (sigcode == (int)NetworkCoreEvents.sysevent)      // アダプタ変更イベント
                 {
                     return stateCode.falseret;
                 }
-                else if(sigcode == 2)      // Client接続
+                else if(sigcode == (int)NetworkCoreEvents.clientconnect)      // Client接続
                 {
                     this.OutputLog(LogLevel.Trace, "Client Connect");
-                    this.events[2].Reset();
+                    this.events[(int)NetworkCoreEvents.clientconnect].Reset();
                     this.gsc.Set(GlobalEvents.bServerListen);
                     this.gsc.Set(GlobalEvents.bConnectExist);
                 }
-                else if(sigcode == 3)      // Client監視
+                else if(sigcode == (int)NetworkCoreEvents.clienthealth)      // Client監視
                 {
                     this.OutputLog(LogLevel.Trace, "Client Health Check");
-                    this.events[3].Reset();
+                    this.events[(int)NetworkCoreEvents.clienthealth].Reset();
                     this.gsc.Set(GlobalEvents.bServerListen);
                     this.gsc.Set(GlobalEvents.bConnectExist);
                 }
-                else if(sigcode == 4)      // Client切断
+                else if(sigcode == (int)NetworkCoreEvents.clientclose)      // Client切断
                 {
-                    this.events[4].Reset();
+                    this.events[(int)NetworkCoreEvents.clientclose].Reset();
                     if (!this.MainteClientSockets())
                     {
                         this.gsc.Reset(GlobalEvents.bConnectExist);
@@ -199,7 +199,7 @@ namespace alnoTix
             {
                 // Set before EndAccept, so the connect event also fires when the listener is
                 // closed.
-                this.events[2].Set();
+                this.events[(int)NetworkCoreEvents.clientconnect].Set();
                 Socket listen = (Socket)async.AsyncState;
                 IPv6ClientCtrl client = new IPv6ClientCtrl(listen.EndAccept(async), this.client_OnClientDisconnect);
                 lock(this.ipv6Clients) { this.ipv6Clients.Add(client); }
@@ -221,7 +221,7 @@ namespace alnoTix
         {
             try
             {
-                this.events[4].Set();
+                this.events[(int)NetworkCoreEvents.clientclose].Set();
             }
             catch { /* 何もしない */ }
         }
@@ -240,8 +240,8 @@ namespace alnoTix
 
         public override void Initialize(List<ManualResetEvent> eventList)
         {
-            this.events.Add(eventList[0]);      //abort
-            this.events.Add(eventList[1]);      //adapterChange
+            this.events.Add(eventList[(int)ServerCoreEvents.abort]);      //abort
+            this.events.Add(eventList[(int)ServerCoreEvents.sysevent]);      //adapterChange
             this.events.Add(new ManualResetEvent(false));   //connect
             this.events.Add(new ManualResetEvent(false));   //healthcheck
             this.events.Add(new ManualResetEvent(false));   //disconnect
@@ -249,7 +249,7 @@ namespace alnoTix
 
         public override void Dispose()
         {
-            this.events[2].Close(); this.events[3].Close(); this.events[4].Close(); this.events.Clear();
+            this.events[(int)NetworkCoreEvents.clientconnect].Close(); this.events[(int)NetworkCoreEvents.clienthealth].Close(); this.events[(int)NetworkCoreEvents.clientclose].Close(); this.events.Clear();
         }
 
         private stateCode MainLoop(ServerParams pms)
@@ -290,30 +290,30 @@ namespace alnoTix
                 }
 
                 retrycnt = 0;
-                if (sigcode == 0)
+                if (sigcode == (int)NetworkCoreEvents.abort)
                 {
                     return stateCode.abort;   // アボート
                 }
-                else if (sigcode == 1)      // アダプタ変更イベント
+                else if (sigcode == (int)NetworkCoreEvents.sysevent)      // アダプタ変更イベント
                 {
                     return stateCode.falseret;
                 }
-                else if(sigcode == 2)      // Client接続
+                else if(sigcode == (int)NetworkCoreEvents.clientconnect)      // Client接続
                 {
                     this.OutputLog(LogLevel.Trace, "Client Connect");
-                    this.events[2].Reset();
+                    this.events[(int)NetworkCoreEvents.clientconnect].Reset();
                     this.gsc.Set(GlobalEvents.bServerListen);
                 }
-                else if(sigcode == 3)      // Client監視
+                else if(sigcode == (int)NetworkCoreEvents.clienthealth)      // Client監視
                 {
                     this.OutputLog(LogLevel.Trace, "Client Health Check");
-                    this.events[3].Reset();
+                    this.events[(int)NetworkCoreEvents.clienthealth].Reset();
                     this.gsc.Set(GlobalEvents.bServerListen);
                     this.gsc.Set(GlobalEvents.bConnectExist);
                 }
-                else if(sigcode == 4)      // Client切断
+                else if(sigcode == (int)NetworkCoreEvents.clientclose)      // Client切断
                 {
-                    this.events[4].Reset();
+                    this.events[(int)NetworkCoreEvents.clientclose].Reset();
                     if (!this.MainteClientSockets())
                     {
                         this.gsc.Reset(GlobalEvents.bConnectExist);
@@ -400,7 +400,7 @@ namespace alnoTix
         {
             try
             {
-                this.events[2].Set();
+                this.events[(int)NetworkCoreEvents.clientconnect].Set();
                 Socket listen = (Socket)async.AsyncState;
                 IPv4ClientCtrl client = new IPv4ClientCtrl(listen.EndAccept(async), this.client_OnClientDisconnect, this.client_OnClientHealthCheck);
                 lock(this.ipv4Clients) { this.ipv4Clients.Add(client); }
@@ -420,7 +420,7 @@ namespace alnoTix
         {
             try
             {
-                this.events[3].Set();
+                this.events[(int)NetworkCoreEvents.clienthealth].Set();
             }
             catch { /* 何もしない */ }
         }
@@ -429,7 +429,7 @@ namespace alnoTix
         {
             try
             {
-                this.events[4].Set();
+                this.events[(int)NetworkCoreEvents.clientclose].Set();
             }
             catch { /* 何もしない */ }
         }
