@@ -131,7 +131,7 @@ namespace alnoTix
         }
 
         // LogController
-        private void OutputLog(LogLevel levelt, string Msg) { LogCtrl.OutputLog(levelt, Msg); }
+        private void OutputLog(LogLevel level, string Msg) { LogCtrl.OutputLog(level, Msg); }
 
         /// <summary>
         /// With bNoWait false, a missing adapter polls the events without waiting, so a pending
