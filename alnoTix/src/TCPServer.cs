@@ -16,7 +16,7 @@ namespace alnoTix
     abstract class TCPServer : IDisposable
     {
         public abstract void Initialize(List<ManualResetEvent> eventList);
-        public abstract stateCode Start(ServerParams sp, GlobalSharedServerCtrl gsc);
+        public abstract stateCode Start(ServerParams pms, GlobalSharedServerCtrl gsc);
         public abstract void Dispose();
     }
 
@@ -119,9 +119,8 @@ namespace alnoTix
         /// If binding or listening throws, it returns falseret, and the caller retries the
         /// interface check and server.
         /// </summary>
-        public override stateCode Start(ServerParams sp, GlobalSharedServerCtrl GSC)
+        public override stateCode Start(ServerParams pms, GlobalSharedServerCtrl GSC)
         {
-            ServerParams pms = sp;
             stateCode ret = stateCode.falseret;
             this.gsc = GSC;
             Socket listen = null;
@@ -146,7 +145,7 @@ namespace alnoTix
         }
 
         // LogController
-        private void OutputLog(LogLevel levelt, string Msg) { LogCtrl.OutputLog(levelt, Msg); }
+        private void OutputLog(LogLevel level, string Msg) { LogCtrl.OutputLog(level, Msg); }
 
         // 外部インタフェース
         private bool MainteClientSockets()
@@ -323,9 +322,8 @@ namespace alnoTix
             }
         }
 
-        public override stateCode Start(ServerParams sp, GlobalSharedServerCtrl GSC)
+        public override stateCode Start(ServerParams pms, GlobalSharedServerCtrl GSC)
         {
-            ServerParams pms = sp;
             stateCode ret = stateCode.falseret;
             this.gsc = GSC;
             Socket listen = null;
