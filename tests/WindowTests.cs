@@ -269,10 +269,10 @@ namespace Tests
                 string[] links = { "lnkMelroraWWW", "lnkMelroraMail" };
                 Find<TabControl>(form, "tabMain").SelectedTab = Find<TabPage>(form, "tabAbort");
                 Application.DoEvents();
-                ClickLink(form, "llridele");
+                ClickLink(form, "llContact");
                 Assert.All(about, n => Assert.False(Find<Control>(form, n).Visible));
                 Assert.All(links, n => Assert.True(Find<Control>(form, n).Visible));
-                ClickLink(form, "llridele");
+                ClickLink(form, "llContact");
                 Assert.All(about, n => Assert.True(Find<Control>(form, n).Visible));
                 Assert.All(links, n => Assert.False(Find<Control>(form, n).Visible));
             }

@@ -78,7 +78,7 @@ namespace jalvaRia
             this.lblModule = new System.Windows.Forms.Label();
             this.pictureBox2 = new System.Windows.Forms.PictureBox();
             this.panel3 = new System.Windows.Forms.Panel();
-            this.llridele = new System.Windows.Forms.LinkLabel();
+            this.llContact = new System.Windows.Forms.LinkLabel();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.timerStatusCheck = new System.Windows.Forms.Timer(this.components);
             this.ttmegaloServer = new System.Windows.Forms.ToolTip(this.components);
@@ -622,7 +622,7 @@ namespace jalvaRia
             this.panel2.BackColor = System.Drawing.Color.White;
             this.panel2.Controls.Add(this.panel4);
             this.panel2.Controls.Add(this.panel3);
-            this.panel2.Controls.Add(this.llridele);
+            this.panel2.Controls.Add(this.llContact);
             this.panel2.Controls.Add(this.pictureBox1);
             this.panel2.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel2.Location = new System.Drawing.Point(61, 3);
@@ -747,22 +747,22 @@ namespace jalvaRia
             this.panel3.Size = new System.Drawing.Size(464, 5);
             this.panel3.TabIndex = 3;
             // 
-            // llridele
+            // llContact
             // 
-            this.llridele.AutoSize = true;
-            this.llridele.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(42)))), ((int)(((byte)(45)))), ((int)(((byte)(52)))));
-            this.llridele.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
-            this.llridele.LinkColor = System.Drawing.Color.White;
-            this.llridele.Location = new System.Drawing.Point(363, 7);
-            this.llridele.Name = "llridele";
-            this.llridele.Padding = new System.Windows.Forms.Padding(8);
-            this.llridele.Size = new System.Drawing.Size(87, 28);
-            this.llridele.TabIndex = 2;
-            this.llridele.TabStop = true;
-            this.llridele.Text = "お問い合せ先";
-            this.llridele.MouseLeave += new System.EventHandler(this.llridele_MouseLeave);
-            this.llridele.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.llridele_LinkClicked);
-            this.llridele.MouseMove += new System.Windows.Forms.MouseEventHandler(this.llridele_MouseMove);
+            this.llContact.AutoSize = true;
+            this.llContact.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(42)))), ((int)(((byte)(45)))), ((int)(((byte)(52)))));
+            this.llContact.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
+            this.llContact.LinkColor = System.Drawing.Color.White;
+            this.llContact.Location = new System.Drawing.Point(363, 7);
+            this.llContact.Name = "llContact";
+            this.llContact.Padding = new System.Windows.Forms.Padding(8);
+            this.llContact.Size = new System.Drawing.Size(87, 28);
+            this.llContact.TabIndex = 2;
+            this.llContact.TabStop = true;
+            this.llContact.Text = "お問い合せ先";
+            this.llContact.MouseLeave += new System.EventHandler(this.llContact_MouseLeave);
+            this.llContact.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.llContact_LinkClicked);
+            this.llContact.MouseMove += new System.Windows.Forms.MouseEventHandler(this.llContact_MouseMove);
             // 
             // pictureBox1
             // 
@@ -883,7 +883,7 @@ namespace jalvaRia
         private System.Windows.Forms.Label lblModule;
         private System.Windows.Forms.PictureBox pictureBox2;
         private System.Windows.Forms.Panel panel3;
-        private System.Windows.Forms.LinkLabel llridele;
+        private System.Windows.Forms.LinkLabel llContact;
         private System.Windows.Forms.PictureBox pictureBox1;
         private System.Windows.Forms.GroupBox groupBox6;
         private System.Windows.Forms.GroupBox groupBox8;

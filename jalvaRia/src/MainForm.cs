@@ -608,19 +608,19 @@ namespace jalvaRia
 			lbLog.SelectedIndex = lbLog.Items.Count - 1;
 		}
 
-		private void llridele_MouseMove(object sender, MouseEventArgs e)
+		private void llContact_MouseMove(object sender, MouseEventArgs e)
 		{
-			llridele.BackColor = Color.FromArgb(255, 255, 102);
-			llridele.LinkColor = Color.FromArgb(0, 19, 127);
+			llContact.BackColor = Color.FromArgb(255, 255, 102);
+			llContact.LinkColor = Color.FromArgb(0, 19, 127);
 		}
 
-		private void llridele_MouseLeave(object sender, EventArgs e)
+		private void llContact_MouseLeave(object sender, EventArgs e)
 		{
-			llridele.BackColor = Color.FromArgb(42, 45, 52);
-			llridele.LinkColor = Color.FromArgb(255, 255, 255);
+			llContact.BackColor = Color.FromArgb(42, 45, 52);
+			llContact.LinkColor = Color.FromArgb(255, 255, 255);
 		}
 
-		private void llridele_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+		private void llContact_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			// The visibility of the web link decides which of the two panels the click switches
 			// to.
