@@ -267,7 +267,7 @@ namespace Tests
                 Assert.Equal("Version " + typeof(MainForm).Assembly.GetName().Version, Text(form, "lblVersion"));
                 string[] about = { "lblModule", "lblVersion", "txtCopylight" };
                 string[] links = { "lnkMelroraWWW", "lnkMelroraMail" };
-                Find<TabControl>(form, "tabMain").SelectedTab = Find<TabPage>(form, "tabAbort");
+                Find<TabControl>(form, "tabMain").SelectedTab = Find<TabPage>(form, "tabAbout");
                 Application.DoEvents();
                 ClickLink(form, "llContact");
                 Assert.All(about, n => Assert.False(Find<Control>(form, n).Visible));

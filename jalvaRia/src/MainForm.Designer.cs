@@ -64,7 +64,7 @@ namespace jalvaRia
             this.label2 = new System.Windows.Forms.Label();
             this.mtIPv6Port = new System.Windows.Forms.MaskedTextBox();
             this.groupBox6 = new System.Windows.Forms.GroupBox();
-            this.tabAbort = new System.Windows.Forms.TabPage();
+            this.tabAbout = new System.Windows.Forms.TabPage();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this.panel2 = new System.Windows.Forms.Panel();
             this.panel4 = new System.Windows.Forms.Panel();
@@ -98,7 +98,7 @@ namespace jalvaRia
             this.groupBox8.SuspendLayout();
             this.groupBox7.SuspendLayout();
             this.groupBox6.SuspendLayout();
-            this.tabAbort.SuspendLayout();
+            this.tabAbout.SuspendLayout();
             this.tableLayoutPanel1.SuspendLayout();
             this.panel2.SuspendLayout();
             this.panel4.SuspendLayout();
@@ -217,7 +217,7 @@ namespace jalvaRia
             // 
             this.tabMain.Controls.Add(this.tabStatus);
             this.tabMain.Controls.Add(this.tabNetworkConfig);
-            this.tabMain.Controls.Add(this.tabAbort);
+            this.tabMain.Controls.Add(this.tabAbout);
             this.tabMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabMain.Location = new System.Drawing.Point(0, 0);
             this.tabMain.Name = "tabMain";
@@ -591,15 +591,15 @@ namespace jalvaRia
             this.groupBox6.TabStop = false;
             this.groupBox6.Text = "ネットワークアダプタ選択";
             // 
-            // tabAbort
+            // tabAbout
             // 
-            this.tabAbort.Controls.Add(this.tableLayoutPanel1);
-            this.tabAbort.Location = new System.Drawing.Point(4, 21);
-            this.tabAbort.Name = "tabAbort";
-            this.tabAbort.Size = new System.Drawing.Size(586, 330);
-            this.tabAbort.TabIndex = 2;
-            this.tabAbort.Text = "バージョン情報";
-            this.tabAbort.UseVisualStyleBackColor = true;
+            this.tabAbout.Controls.Add(this.tableLayoutPanel1);
+            this.tabAbout.Location = new System.Drawing.Point(4, 21);
+            this.tabAbout.Name = "tabAbout";
+            this.tabAbout.Size = new System.Drawing.Size(586, 330);
+            this.tabAbout.TabIndex = 2;
+            this.tabAbout.Text = "バージョン情報";
+            this.tabAbout.UseVisualStyleBackColor = true;
             // 
             // tableLayoutPanel1
             // 
@@ -817,7 +817,7 @@ namespace jalvaRia
             this.groupBox7.ResumeLayout(false);
             this.groupBox6.ResumeLayout(false);
             this.groupBox6.PerformLayout();
-            this.tabAbort.ResumeLayout(false);
+            this.tabAbout.ResumeLayout(false);
             this.tableLayoutPanel1.ResumeLayout(false);
             this.panel2.ResumeLayout(false);
             this.panel2.PerformLayout();
@@ -871,7 +871,7 @@ namespace jalvaRia
         private System.Windows.Forms.ToolTip ttmegaloServer;
         private System.Windows.Forms.MaskedTextBox mtIPv6Port;
         private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.TabPage tabAbort;
+        private System.Windows.Forms.TabPage tabAbout;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Panel panel4;

@@ -32,7 +32,7 @@ namespace jalvaRia
                 // UI よけいなメニューが見えないように等。
                 this.btnCancel.Text = "閉じる";
                 this.tabMain.TabPages.Remove(this.tabStatus);
-                this.tabMain.TabPages.Remove(this.tabAbort);
+                this.tabMain.TabPages.Remove(this.tabAbout);
                 this.TopMost = true;
                 this.StartPosition = FormStartPosition.CenterScreen;
 
