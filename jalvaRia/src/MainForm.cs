@@ -103,10 +103,7 @@ namespace jalvaRia
 			}
 			StatusUpdate();
 
-            System.Reflection.Assembly myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-            Version myVersionInfo = myAssembly.GetName().Version;
-            
-            this.lblVersion.Text = "Version " + myVersionInfo.ToString();
+            this.lblVersion.Text = "Version " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
             AddLog("起動開始");
         }
