@@ -712,7 +712,7 @@ namespace jalvaRia
 					//IPv4IFリスト分ループ
 					foreach (String key in dIPv4.Keys)
 					{
-						ServerSetting.SetIPv4(key, Convert.ToInt32(dIPv4[key]));
+						ServerSetting.SetIPv4(key, dIPv4[key]);
 						break;
 					}
 				}
