@@ -499,18 +499,18 @@ namespace jalvaRia
 				    // The stages are nested. A deeper indicator is lit only when every earlier
 				    // flag is set, and stages after the first failing one are cleared to no image
 				    // rather than shown as disabled.
-				    if (gsc.Check(telledorLib.GlobalEvents.ServerStatus))
+				    if (gsc.Check(telledorLib.GlobalEvents.bServerActive))
 				    {
 						this.pbServiceStatus.BackgroundImage = Properties.Resources.enabled;
 
-					    if (gsc.Check(telledorLib.GlobalEvents.ServerIsStartup))
+					    if (gsc.Check(telledorLib.GlobalEvents.bInterfaceReady))
 					    {
 							this.pbServiceStart.BackgroundImage = Properties.Resources.enabled;
 
-                            if (gsc.Check(telledorLib.GlobalEvents.SocketServerReady))
+                            if (gsc.Check(telledorLib.GlobalEvents.bServerListen))
                             {
                                 this.pbServiceRunning.BackgroundImage = Properties.Resources.enabled;
-                                if (gsc.Check(telledorLib.GlobalEvents.ClientConnecting))
+                                if (gsc.Check(telledorLib.GlobalEvents.bConnectExist))
                                 {
                                     this.pbServiceConnect.BackgroundImage = Properties.Resources.enabled;
                                     sStat = "クライアント接続中";
@@ -560,11 +560,11 @@ namespace jalvaRia
 		private bool LastConnectUpdate(bool bPrevStatus)
 		{
 			bool b = false;
-			// While ClientConnecting is set, this runs on every 1000 ms timer tick. The label then
+			// While bConnectExist is set, this runs on every 1000 ms timer tick. The label then
 			// tracks the current time and one log line is added per tick.
 			foreach (telledorLib.GlobalSharedServerCtrl gsc in gscs)
 			{
-				if (gsc.Check(telledorLib.GlobalEvents.ClientConnecting))
+				if (gsc.Check(telledorLib.GlobalEvents.bConnectExist))
 				{
 					lblLastConnectDateTime.Text = DateTime.Now.ToString("yyyy年MM月dd日 HH時mm分ss秒");
 					AddLog("最終接続時間：" + lblLastConnectDateTime.Text);

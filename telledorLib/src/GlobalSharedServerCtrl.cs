@@ -3,14 +3,13 @@ using System.Threading;
 
 namespace telledorLib {
     /// <summary>
-    /// The server's state flags. The window reads the same flags under its own names, so each
-    /// pair shares one value.
+    /// The server's state flags, which the window reads.
     /// </summary>
     public enum GlobalEvents {
-        bServerActive = 0, ServerStatus = 0,
-        bInterfaceReady = 1, ServerIsStartup = 1,
-        bServerListen = 2, SocketServerReady = 2,
-        bConnectExist = 3, ClientConnecting = 3,
+        bServerActive = 0,
+        bInterfaceReady = 1,
+        bServerListen = 2,
+        bConnectExist = 3,
     }
 
     /// <summary>
